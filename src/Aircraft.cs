@@ -91,9 +91,9 @@ public class Aircraft : MonoBehaviour {
         if(Time.time - priChangeStateTime > changeStateTime)
         {
             if (planeState == PlaneState.Flight) {
-                // Random.Range with int arguments excludes the upper bound, so this always yields
-                // state 1.
-                planeState = (PlaneState)Random.Range (1, 2);
+                // Random.Range with int arguments excludes the upper bound, so this yields state 1
+                // (Ready) or 2 (Flight).
+                planeState = (PlaneState)Random.Range (1, 3);
                 if (planeState != PlaneState.Flight) {
                     planeState = PlaneState.Idle;
                     Aircraft.FlightingCount--;
