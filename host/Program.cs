@@ -85,10 +85,11 @@ public static class Program {
 			Console.WriteLine("  hud rising message: " + SceneBuilder.hud.enemyMsg.text);
 		if (SceneBuilder.hud.wave.gameObject.active)
 			Console.WriteLine("  hud wave banner: {0} ({1})", SceneBuilder.hud.wave.text, SceneBuilder.hud.wave.color == Color.green ? "green" : "red");
-		if (SceneBuilder.message.guiText.gameObject.active && SceneBuilder.message.guiText.text != "")
-			Console.WriteLine("  hud message: " + SceneBuilder.message.guiText.text);
-		if (Player.gunLeftRight && GameObject.Find("arm"))
-			Console.WriteLine("  lock marker at ({0:0}, {1:0})", GameObject.Find("arm").GetComponent<GUITexture>().pixelInset.x + 32, GameObject.Find("arm").GetComponent<GUITexture>().pixelInset.y + 32);
+		if (SceneBuilder.message.bShow)
+			Console.WriteLine("  hud message: " + SceneBuilder.message.strMsg);
+		GameObject arm = GameObject.Find("arm");
+		if (arm)
+			Console.WriteLine("  lock marker at ({0:0}, {1:0})", arm.GetComponent<GUITexture>().pixelInset.x + 32, arm.GetComponent<GUITexture>().pixelInset.y + 32);
 		SortedDictionary<string, int> sounds = new SortedDictionary<string, int>();
 		foreach (string clip in AudioSource.started)
 			sounds[clip] = sounds.GetValueOrDefault(clip) + 1;

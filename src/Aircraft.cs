@@ -288,9 +288,9 @@ public class Aircraft : MonoBehaviour {
         {
             DestroyFlight();
         }
-        else if(collision.collider.tag == "Plane"){
+        else if(collision.collider.tag == "Plane" || collision.collider.tag == "DeathPlane"){
             // Colliding with another plane kills this one outright, still paying out its score and
-            // coins.
+            // coins. The other plane may have been retagged DeathPlane by its own handler first.
             lifeValue=0;
             ApplyDamage();
         }
