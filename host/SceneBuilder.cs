@@ -97,10 +97,8 @@ public static class SceneBuilder {
 
 	static GameObject AH64() {
 		AH64 a = Plane<AH64>("AH64", 14, 4, 16, "ah64_gun");
-		a.fire1 = Make("fire1", a.gameObject, -2, -1, 3).transform;
-		a.fire2 = Make("fire2", a.gameObject, 2, -1, 3).transform;
-		a.fireEffect1 = Make("fireEffect1", a.fire1.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
-		a.fireEffect2 = Make("fireEffect2", a.fire2.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
+		a.fireEffect1 = Gun(a.gameObject, "1", -2, -1, out a.fire1);
+		a.fireEffect2 = Gun(a.gameObject, "2", 2, -1, out a.fire2);
 		a.fireBullet = EnemyBullet();
 		return Prefab(a.gameObject);
 	}
@@ -120,10 +118,8 @@ public static class SceneBuilder {
 
 	static GameObject Fiatg50() {
 		Fiatg50 f = Plane<Fiatg50>("Fiatg50", 11, 3, 8, "fiat_gun");
-		f.fire1 = Make("fire1", f.gameObject, -2, 0, 3).transform;
-		f.fire2 = Make("fire2", f.gameObject, 2, 0, 3).transform;
-		f.fireEffect1 = Make("fireEffect1", f.fire1.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
-		f.fireEffect2 = Make("fireEffect2", f.fire2.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
+		f.fireEffect1 = Gun(f.gameObject, "1", -2, 0, out f.fire1);
+		f.fireEffect2 = Gun(f.gameObject, "2", 2, 0, out f.fire2);
 		f.fireBullet = EnemyBullet();
 		return Prefab(f.gameObject);
 	}
@@ -160,6 +156,14 @@ public static class SceneBuilder {
 		sound.flightClip = new[] { Clip(name + "_flight", 5) };
 		sound.shootClip = Clip(shot, 0.3f);
 		return plane;
+	}
+
+	/// <summary>
+	/// A gun's muzzle (turned toward the player by the plane) with its fire effect on it.
+	/// </summary>
+	static ParticleSystem Gun(GameObject plane, string n, float x, float y, out Transform fire) {
+		fire = Make("fire" + n, plane, x, y, 3).transform;
+		return Make("fireEffect" + n, fire.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
 	}
 
 	static Transform EnemyBullet() {

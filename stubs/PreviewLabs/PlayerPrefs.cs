@@ -13,7 +13,8 @@ namespace PreviewLabs {
 		static Dictionary<string, string> values;
 
 		/// <summary>
-		/// Points the store at another file; it is read on the next access.
+		/// Points the store at another file, read on the next access; a new empty file gives an empty
+		/// store (tests).
 		/// </summary>
 		public static void Open(string file) {
 			fileName = file;
@@ -36,7 +37,6 @@ namespace PreviewLabs {
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
