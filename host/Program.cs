@@ -84,7 +84,7 @@ public static class Program {
 		if (SceneBuilder.hud.enemyMsg.gameObject.active)
 			Console.WriteLine("  hud rising message: " + SceneBuilder.hud.enemyMsg.text);
 		if (SceneBuilder.hud.wave.gameObject.active)
-			Console.WriteLine("  hud wave banner: {0} ({1})", SceneBuilder.hud.wave.text, SceneBuilder.hud.wave.color == Color.green ? "green" : "red");
+			Console.WriteLine("  hud wave banner: {0} ({1})", SceneBuilder.hud.wave.text, SceneBuilder.hud.wave.color == Color.green ? "green" : SceneBuilder.hud.wave.color == Color.red ? "red" : "white");
 		if (SceneBuilder.message.bShow)
 			Console.WriteLine("  hud message: " + SceneBuilder.message.strMsg);
 		GameObject arm = GameObject.Find("arm");
