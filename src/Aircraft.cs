@@ -7,6 +7,7 @@ public class Aircraft : MonoBehaviour {
     
     public float lifeValue=100f;
 
+    [System.NonSerialized]
     public float defenseValue = 0;
 
     public GameObject[] parts;
@@ -297,6 +298,9 @@ public class Aircraft : MonoBehaviour {
     }
 
     public void ApplyDamage () {
+        if(bDestroy)
+            return;
+
         if (lifeValue > 0) {
             // Damage is the selected gun's power reduced by defense. For example, power 20 with
             // defense 0.2 removes 16.
@@ -337,6 +341,7 @@ public class Aircraft : MonoBehaviour {
 
     public void DestroyFlight()
     {
+        bDestroy = true;
         Instantiate(destroyExplosion, transform.position, Quaternion.identity);
         Messenger.Broadcast("PlayPlaneExplosion");
         Destroy(this.gameObject);

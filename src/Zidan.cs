@@ -27,7 +27,7 @@ public class Zidan : MonoBehaviour
 		
 		if(bRotate==true)
 		{
-		  transform.Rotate((transform.right+transform.up)*100*1.0f);
+		  transform.Rotate((transform.right+transform.up)*100*Time.deltaTime);
 		}
 	}
 	

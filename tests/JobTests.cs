@@ -213,10 +213,11 @@ public class JobTests : GameTest {
 	[Fact]
 	public void Job10_DamageAndKill() {
 		Arena();
+		PlaneManager.wave = 4;
 		Aircraft e3 = Spawn(4, 0, 60, 150);
 		Do("fire on");
 		Track(e3, 0.02f);
-		float life = 100 - GameData.gunsAttackPower[0] * (1 - e3.defenseValue);
+		float life = 100 - GameData.gunsAttackPower[0] * 0.8f; // defense 0.05 a wave
 		Assert.Equal(life, e3.lifeValue, 3);
 		Assert.True(Hud.enemyBlood.gameObject.active);
 		Assert.Equal(life * 0.01f, Hud.enemyBlood.sliderValue, 3);

@@ -6,14 +6,19 @@ using System;
 using System.Globalization;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
-		readonly object target;
+	public class AndroidJavaObject : IDisposable {
+		object target;
 
 		internal AndroidJavaObject(object target) { this.target = target; }
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return (ReturnType)Invoke(methodName, args); }
+
+		/// <summary>
+		/// Lets go of the Java reference; a later call fails.
+		/// </summary>
+		public void Dispose() { target = null; }
 
 		object Invoke(string methodName, object[] args) {
 			System.Reflection.MethodInfo m = target.GetType().GetMethod(methodName);

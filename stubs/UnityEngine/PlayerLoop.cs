@@ -260,11 +260,14 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Field by field; references into the original's hierarchy point at the copy's.
+		/// Field by field, but for [NonSerialized] ones, which keep what the constructor gave them;
+		/// references into the original's hierarchy point at the copy's.
 		/// </summary>
 		static void CopyFields(Object source, Object copy, Dictionary<Object, Object> map) {
 			for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (f.IsNotSerialized)
+						continue;
 					object value = f.GetValue(source);
 					Array array = value as Array;
 					if (array != null && typeof(Object).IsAssignableFrom(array.GetType().GetElementType())) {
