@@ -19,7 +19,7 @@ public class Player : MonoBehaviour {
 
     public LayerMask layerMask;
 
-    static GUITexture armGuiTextures0;
+    static GUITexture armGuiTexture;
 
     public GameObject hitEffect;
 
@@ -48,8 +48,8 @@ public class Player : MonoBehaviour {
 	void Start () {
         gunLeftRight = this.gunLeftRight2;
         gunUpDown = this.gunUpDown2;
-        if (armGuiTextures0 == null)
-            armGuiTextures0 = GameObject.Find("arm").GetComponent<GUITexture>();
+        if (armGuiTexture == null)
+            armGuiTexture = GameObject.Find("arm").GetComponent<GUITexture>();
 
         playerShootSound = GetComponent<PlayerShootSound>();
 	}
@@ -76,11 +76,11 @@ public class Player : MonoBehaviour {
                 
                     if(GameData.gunBullets[GameData.curSelectedGun] <= 0)
                     {
-                        // An empty gun reloads automatically from a clip: it sets 30 rounds and
+                        // An empty gun reloads automatically from a clip: it sets a full clip of 30 and
                         // takes one at once, leaving 29.
                         if(GameData.gunsBulletsClip[GameData.curSelectedGun] > 0)
                         {
-                            GameData.gunBullets[GameData.curSelectedGun] = 30;
+                            GameData.gunBullets[GameData.curSelectedGun] = GameData.gunsBulletsPerClip[GameData.curSelectedGun];
                             GameData.gunsBulletsClip[GameData.curSelectedGun]--;
 
                             GameData.gunBullets[GameData.curSelectedGun] -=1;
@@ -123,11 +123,11 @@ public class Player : MonoBehaviour {
 
                 Vector3 viewPoint = UnityEngine.Camera.mainCamera.WorldToScreenPoint(plane.transform.position);
                 
-                Rect pixInset = armGuiTextures0.pixelInset;
+                Rect pixInset = armGuiTexture.pixelInset;
                 // Centres the target marker on the plane's screen position.
                 pixInset.x = viewPoint.x - pixInset.width * 0.5f;
                 pixInset.y = viewPoint.y- pixInset.height * 0.5f;
-                armGuiTextures0.pixelInset = pixInset;
+                armGuiTexture.pixelInset = pixInset;
                    
                 armRectTran.gameObject.SetActiveRecursively(true);
                 bArm = true;
@@ -207,7 +207,7 @@ public class Player : MonoBehaviour {
             fp.Play();
         }
         
-        GameObject instBullet = Instantiate(bullet, firePointLeft.position, firePointLeft.transform.rotation) as GameObject;
+        Instantiate(bullet, firePointLeft.position, firePointLeft.transform.rotation);
 
         DoShoot();
 
@@ -226,7 +226,7 @@ public class Player : MonoBehaviour {
             fp.Play();
         }
         
-        GameObject instBullet = Instantiate(bullet, firePointRight.position, firePointRight.transform.rotation) as GameObject;
+        Instantiate(bullet, firePointRight.position, firePointRight.transform.rotation);
 
         DoShoot();
 
