@@ -150,7 +150,7 @@ public class Aircraft : MonoBehaviour {
         vectorToTarget.y=0;
         // The cross product with up is perpendicular to the line to the player, so the plane flies
         // tangentially around them.
-        Vector3 q= Vector3.Cross(vectorToTarget,Vector3.up); ;
+        Vector3 q= Vector3.Cross(vectorToTarget,Vector3.up);
 
 
         Quaternion targetRotation = Quaternion.LookRotation(q, Vector3.up);
@@ -350,7 +350,7 @@ public class Aircraft : MonoBehaviour {
        
         
         // Tells PlaneManager to check, on its next Update, whether the wave is cleared.
-        PlaneManager.bTestMakePlane2 = true;
+        PlaneManager.bTestMakePlane = true;
 
         // Keeps FlightingCount balanced; without this the next plane could never be promoted to
         // Flight.

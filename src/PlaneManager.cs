@@ -14,7 +14,7 @@ public class PlaneManager : MonoBehaviour {
     public int makePlaneCount;
     float makePlaneTime;
 
-    public static bool bTestMakePlane2 = false;
+    public static bool bTestMakePlane = false;
     // Use this for initialization
 
 	void Start () {
@@ -38,7 +38,7 @@ public class PlaneManager : MonoBehaviour {
 
         // Polled only after some plane was destroyed. The flag is cleared when the next wave is
         // scheduled, so the wave is started once.
-        if(bTestMakePlane2)
+        if(bTestMakePlane)
         {
                 GameObject[] planes = GameObject.FindGameObjectsWithTag("Plane");
 
@@ -69,7 +69,7 @@ public class PlaneManager : MonoBehaviour {
 
     public void MakeOneWavePlaneDelay()
     {
-        bTestMakePlane2 = false;
+        bTestMakePlane = false;
 
         Messenger.Broadcast("PlayNextWave");
 
@@ -88,14 +88,6 @@ public class PlaneManager : MonoBehaviour {
         
         wave ++;
 
-        int waveValue = wave % 7;
-
-        float v = 1 + waveValue*0.5f;
-
-		if(v >= 5f){
-			v=5f;
-		}
-        
         // The cap is 2 plus half the wave number, at most 6, and two exclusive Random.Range calls
         // narrow it further. For example, wave 1 gives 2 and then always 1 plane; wave 4 gives 4,
         // then 2 or 3, then 1 or 2 planes.
