@@ -31,8 +31,7 @@ public class GameSound : MonoBehaviour {
 	AudioSource audio;//优先级较低，如关掉声音选项后禁止播放
 	
 	public AudioClip heart_beatSound;
-	AudioSource heart_beatSoundAudio
-	;
+	AudioSource heart_beatSoundAudio;
 	
 	public AudioClip menuSound;
 	AudioSource menuSoundAudio;
