@@ -19,7 +19,7 @@ public class Aircraft : MonoBehaviour {
     public int giveScore = 50;
     public int giveCoins = 100;
 
-    new public GameObject smoke;
+    public GameObject smoke;
 
     public GameObject destroyExplosion;
 
