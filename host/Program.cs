@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The console start: does the Unity player's part. It builds the scene, runs frames and takes the
-/// typed commands of ../shared/JOBS.md, one a line, printing what the screen and speakers would
+/// typed commands the README lists, one a line, printing what the screen and speakers would
 /// show.
 /// </summary>
 public static class Program {
