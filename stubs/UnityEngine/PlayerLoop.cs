@@ -266,7 +266,7 @@ namespace UnityEngine {
 		static void CopyFields(Object source, Object copy, Dictionary<Object, Object> map) {
 			for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized)
+					if (f.IsDefined(typeof(NonSerializedAttribute), false))
 						continue;
 					object value = f.GetValue(source);
 					Array array = value as Array;
